@@ -1,0 +1,7 @@
+namespace cyteTra.Configuration
+{
+    public abstract class ConfigurationProvider
+    {
+        public abstract void Initialize(ConfigurationView configurationView);
+    }
+}

@@ -1,0 +1,8 @@
+namespace cyteTra.Connection.Configuration
+{
+    using cyteTra.Configuration;
+
+    public class ConnectionConfigurationView : ConfigurationView
+    {
+    }
+}
