@@ -46,11 +46,14 @@ namespace cyteTra.Connection.SingleDatabase
         public MySQLConnection GetConnection(string configurationPath, int connectionID)
         {
             configurationPath = Path.Combine(configurationPath, ConnectionConfigurationFile);
-            if (_connections.ContainsKey(configurationPath))
+            lock(_connections)
             {
-                // An ID absent from the file throws KeyNotFoundException rather than returning
-                // null.
-                return _connections[configurationPath][connectionID];
+                if (_connections.ContainsKey(configurationPath))
+                {
+                    // An ID absent from the file throws KeyNotFoundException rather than returning
+                    // null.
+                    return _connections[configurationPath][connectionID];
+                }
             }
             MsPLib tempConnections = new MsPLib();
             tempConnections.ReadXml(configurationPath);
@@ -70,8 +73,8 @@ namespace cyteTra.Connection.SingleDatabase
                 {
                     _connections.Add(configurationPath, newConnections);
                 }
+                return _connections[configurationPath][connectionID];
             }
-            return _connections[configurationPath][connectionID];
         }
     }
 }
