@@ -5,7 +5,6 @@ namespace cyteTra.Connection.SingleDatabase
     using cyteTra.Common;
     using cyteTra.Configuration;
     using cyteTra.Connection.Configuration;
-    using MsPLib = cyteTra.Common.MyConnections;
     using System.ServiceModel;
 
     public class ServicesDatabaseConnectionProvider : ConfigurationProvider, IConnectionProvider
@@ -55,10 +54,10 @@ namespace cyteTra.Connection.SingleDatabase
                     return _connections[configurationPath][connectionID];
                 }
             }
-            MsPLib tempConnections = new MsPLib();
+            MyConnections tempConnections = new MyConnections();
             tempConnections.ReadXml(configurationPath);
             Dictionary<int, MySQLConnection> newConnections = new Dictionary<int, MySQLConnection>();
-            foreach (MsPLib.MyConnectionRow dr in tempConnections.MyConnection)
+            foreach (MyConnections.MyConnectionRow dr in tempConnections.MyConnection)
             {
                 MySQLConnection conn = new MySQLConnection(dr.ConnectionString);
                 // A duplicate ConnectionID in the file makes Add throw, so no connections are

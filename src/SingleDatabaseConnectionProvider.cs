@@ -4,7 +4,6 @@ namespace cyteTra.Connection.SingleDatabase
     using System.Configuration;
     using cyteTra.Configuration;
     using cyteTra.Connection.Configuration;
-    using MsPLib = cyteTra.Common.MyConnections;
     using cyteTra.Common;
 
     public class SingleDatabaseConnectionProvider : ConfigurationProvider, IConnectionProvider
@@ -36,12 +35,12 @@ namespace cyteTra.Connection.SingleDatabase
             // The folder comes from the "DatasetPath" app setting; if it is missing the path
             // becomes just "\Connections.xml".
             string Connectionpath = ConfigurationManager.AppSettings.Get("DatasetPath") + "\\Connections.xml";
-            MsPLib chdsConnections = new MsPLib();
+            MyConnections chdsConnections = new MyConnections();
             Hashtable htConnections = new Hashtable();
             chdsConnections.ReadXml(Connectionpath);
 
             MySQLConnection conOpen;
-            foreach (MsPLib.MyConnectionRow dr in chdsConnections.MyConnection)
+            foreach (MyConnections.MyConnectionRow dr in chdsConnections.MyConnection)
             {
                 conOpen = new MySQLConnection(dr.ConnectionString);
                 // The indexer overwrites, so for a repeated ConnectionID the last row wins.
