@@ -33,8 +33,8 @@ namespace cyteTra.Connection.SingleDatabase
         {
             // Needs a current WCF operation; outside a service call OperationContext.Current is
             // null and this throws.
-            string hostName = Path.GetDirectoryName(OperationContext.Current.Host.Description.ServiceType.Assembly.Location);
-            string ConfigurationPath = Path.Combine(hostName, DatabasePath);
+            string hostDirectory = Path.GetDirectoryName(OperationContext.Current.Host.Description.ServiceType.Assembly.Location);
+            string ConfigurationPath = Path.Combine(hostDirectory, DatabasePath);
             return GetConnection(ConfigurationPath, connectionID);
         }
                 
