@@ -59,10 +59,9 @@ namespace cyteTra.Connection.SingleDatabase
             Dictionary<int, MySQLConnection> newConnections = new Dictionary<int, MySQLConnection>();
             foreach (MyConnections.MyConnectionRow dr in tempConnections.MyConnection)
             {
-                MySQLConnection conn = new MySQLConnection(dr.ConnectionString);
                 // A duplicate ConnectionID in the file makes Add throw, so no connections are
                 // cached for that path.
-                newConnections.Add(dr.ConnectionID, conn);
+                newConnections.Add(dr.ConnectionID, new MySQLConnection(dr.ConnectionString));
             }
             lock(_connections)
             {

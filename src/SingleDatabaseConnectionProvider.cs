@@ -39,12 +39,10 @@ namespace cyteTra.Connection.SingleDatabase
             Hashtable htConnections = new Hashtable();
             chdsConnections.ReadXml(Connectionpath);
 
-            MySQLConnection conOpen;
             foreach (MyConnections.MyConnectionRow dr in chdsConnections.MyConnection)
             {
-                conOpen = new MySQLConnection(dr.ConnectionString);
                 // The indexer overwrites, so for a repeated ConnectionID the last row wins.
-                htConnections[dr.ConnectionID] = conOpen;
+                htConnections[dr.ConnectionID] = new MySQLConnection(dr.ConnectionString);
             }
 
             return htConnections;
